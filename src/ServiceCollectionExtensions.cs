@@ -1,0 +1,39 @@
+using System;
+using EPiServer.Framework.Web.Resources;
+using EPiServer.Personalization.Content.UI.Configuration;
+using EPiServer.Personalization.Content.UI.FrontEnd.ScriptInjection;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace EPiServer.Personalization.Content.UI
+{
+    public static class ServiceCollectionExtensions
+    {
+        /// <summary>
+        /// The add-on's start: registers its services and validates its settings when the site starts.
+        /// </summary>
+        public static IServiceCollection AddContentPersonalization(this IServiceCollection services)
+        {
+            services.AddSingleton<IClientResourceProvider, ContentPersonalizationClientResourceProvider>();
+            services.AddTransient<IStartupFilter, SettingsValidation>();
+            return services;
+        }
+
+        private class SettingsValidation : IStartupFilter
+        {
+            private readonly ContentPersonalizationOptions _options;
+
+            public SettingsValidation(ContentPersonalizationOptions options)
+            {
+                _options = options;
+            }
+
+            public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next)
+            {
+                _options.Validate();
+                return next;
+            }
+        }
+    }
+}
