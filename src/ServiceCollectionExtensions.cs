@@ -2,6 +2,8 @@ using System;
 using EPiServer.Framework.Web.Resources;
 using EPiServer.Personalization.Content.UI.Configuration;
 using EPiServer.Personalization.Content.UI.FrontEnd.ScriptInjection;
+using EPiServer.Personalization.Content.UI.Http;
+using EPiServer.Personalization.Content.UI.Services;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
@@ -15,6 +17,9 @@ namespace EPiServer.Personalization.Content.UI
         /// </summary>
         public static IServiceCollection AddContentPersonalization(this IServiceCollection services)
         {
+            services.AddHttpClient();
+            services.AddSingleton<Http.IHttpClientFactory, HttpClientFactory>();
+            services.AddSingleton<IDeliveryService, DeliveryService>();
             services.AddSingleton<IClientResourceProvider, ContentPersonalizationClientResourceProvider>();
             services.AddTransient<IStartupFilter, SettingsValidation>();
             return services;
