@@ -6,6 +6,7 @@ using EPiServer.Personalization.Content.UI.Http;
 using EPiServer.Personalization.Content.UI.Services;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace EPiServer.Personalization.Content.UI
@@ -21,6 +22,7 @@ namespace EPiServer.Personalization.Content.UI
             services.AddSingleton<Http.IHttpClientFactory, HttpClientFactory>();
             services.AddSingleton<IDeliveryService, DeliveryService>();
             services.AddSingleton<IClientResourceProvider, ContentPersonalizationClientResourceProvider>();
+            services.Configure<MvcOptions>(o => o.Filters.Add<DefaultTrackingFilter>());
             services.AddTransient<IStartupFilter, SettingsValidation>();
             return services;
         }

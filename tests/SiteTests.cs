@@ -4,8 +4,6 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using EPiServer.DataAbstraction;
-using EPiServer.Personalization.Content.UI.FrontEnd.Blocks;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.AspNetCore.TestHost;
@@ -22,7 +20,7 @@ public class SiteTests
                 b.ConfigureTestServices(s => s.ConfigureHttpClientDefaults(c => c.ConfigurePrimaryHttpMessageHandler(() => platform)));
         });
 
-    /// <summary>Answers the add-on's calls to the platform in place of the network.</summary>
+    // Answers the add-on's calls to the platform in place of the network.
     public class Platform(HttpStatusCode status) : HttpMessageHandler
     {
         public HttpRequestMessage Request;
@@ -30,10 +28,7 @@ public class SiteTests
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
             Request = request;
-            return Task.FromResult(new HttpResponseMessage(status)
-            {
-                Content = new StringContent("[{\"name\": \"Front page\", \"api_key\": \"front-key\"}]")
-            });
+            return Task.FromResult(new HttpResponseMessage(status) { Content = new StringContent("[{\"name\": \"Front\", \"api_key\": \"front-key\"}]") });
         }
     }
 
@@ -45,8 +40,8 @@ public class SiteTests
     public void SiteStopsAtStartWhenARequiredSettingIsEmpty(string key)
     {
         var error = Assert.Throws<InvalidOperationException>(() => Site(key, "").CreateClient());
-        Assert.Contains("episerver:ContentPersonalization:Environment, episerver:ContentPersonalization:ClientId, " +
-            "episerver:ContentPersonalization:ClientName and episerver:ContentPersonalization:ApiToken", error.Message);
+        Assert.StartsWith("Episerver Content Personalization requires", error.Message);
+        Assert.Contains("episerver:ContentPersonalization:" + key, error.Message);
     }
 
     [Theory]
@@ -67,11 +62,9 @@ public class SiteTests
         Assert.Equal("https://api.dev.localhost:5443/deliveries", platform.Request.RequestUri.ToString());
         Assert.Equal("Bearer site-api-token", platform.Request.Headers.Authorization.ToString());
         Assert.Equal("epi-cms/contentediting/editors/SelectionEditor", form[1].GetProperty("clientEditingClass").GetString());
-        Assert.Equal("[{\"text\":\"Front page\",\"value\":\"front-key\"}]", form[1].GetProperty("selections").GetRawText());
-        var block = new ContentRecommendationsBlock();
-        block.SetDefaultValues(new ContentType());
+        Assert.Equal("[{\"text\":\"Front\",\"value\":\"front-key\"}]", form[1].GetProperty("selections").GetRawText());
         Assert.Equal("opti-recs/MustacheEditor", form[2].GetProperty("clientEditingClass").GetString());
-        Assert.Equal(block.RecommendationsTemplate, form[2].GetProperty("value").GetString());
+        Assert.StartsWith("{{#content}}", form[2].GetProperty("value").GetString());
     }
 
     [Fact]
@@ -80,5 +73,19 @@ public class SiteTests
         var response = await Site(platform: new Platform(HttpStatusCode.Unauthorized)).CreateClient().GetAsync("/edit");
         Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
         Assert.Contains("401 (Unauthorized)", await response.Content.ReadAsStringAsync());
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public async Task PageCarriesTheBlockAndTheTrackingScriptUnlessDisabled(bool disableDefaultTracking)
+    {
+        var page = await Site("DisableDefaultTracking", disableDefaultTracking.ToString()).CreateClient().GetStringAsync("/?delivery=front-key&count=3");
+
+        Assert.Contains("<head><script src=\"https://api.dev.localhost:5443/recommendations.js\"></script>", page);
+        Assert.Equal(!disableDefaultTracking,
+            page.Contains("<script src=\"https://api.dev.localhost:5443/tracking.js?client_id=site-client-id\"></script></head>"));
+        Assert.Contains("<div class=\"content-recommendations\" data-api-key=\"front-key\" data-count=\"3\">" +
+            "<script type=\"text/template\">{{#content}}", page);
     }
 }

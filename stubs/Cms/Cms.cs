@@ -10,24 +10,16 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace EPiServer.ServiceLocation
 {
-    /// <summary>Marks a settings class that the host binds from configuration.</summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class OptionsAttribute : Attribute
     {
     }
 
-    public class ServiceLocator
+    public class ServiceLocator(IServiceProvider services)
     {
-        private readonly IServiceProvider _services;
-
-        public ServiceLocator(IServiceProvider services)
-        {
-            _services = services;
-        }
-
         public static ServiceLocator Current { get; set; }
 
-        public T GetInstance<T>() => _services.GetRequiredService<T>();
+        public T GetInstance<T>() => services.GetRequiredService<T>();
     }
 }
 
@@ -62,7 +54,6 @@ namespace EPiServer.Core
 
 namespace EPiServer.Web.Mvc
 {
-    /// <summary>Renders a block as a view component.</summary>
     [NonController]
     public abstract class AsyncBlockComponent<T> : ViewComponent
     {
@@ -137,7 +128,6 @@ namespace EPiServer.Shell.ObjectEditing.EditorDescriptors
         ExtendsDefault
     }
 
-    /// <summary>Registers an editor descriptor for properties of TargetType with the given UIHint.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class EditorDescriptorRegistrationAttribute : Attribute
     {
@@ -172,16 +162,9 @@ namespace EPiServer.Framework.Web.Resources
         IEnumerable<ClientResource> GetClientResources();
     }
 
-    public class ClientResourceSettings
+    public class ClientResourceSettings(Action atHeader)
     {
-        private readonly Action _atHeader;
-
-        public ClientResourceSettings(Action atHeader)
-        {
-            _atHeader = atHeader;
-        }
-
-        public void AtHeader() => _atHeader();
+        public void AtHeader() => atHeader();
     }
 
     public interface IRequiredClientResourceList
@@ -190,20 +173,14 @@ namespace EPiServer.Framework.Web.Resources
     }
 
     /// <summary>The resources one request requires; a layout writes the header's with HeaderScripts.</summary>
-    public class RequiredClientResourceList : IRequiredClientResourceList
+    public class RequiredClientResourceList(IEnumerable<IClientResourceProvider> providers) : IRequiredClientResourceList
     {
-        private readonly IEnumerable<IClientResourceProvider> _providers;
         private readonly HashSet<string> _header = new();
-
-        public RequiredClientResourceList(IEnumerable<IClientResourceProvider> providers)
-        {
-            _providers = providers;
-        }
 
         public ClientResourceSettings Require(string name) => new(() => _header.Add(name));
 
         public IHtmlContent HeaderScripts() => new HtmlString(string.Concat(
-            from p in _providers
+            from p in providers
             from r in p.GetClientResources()
             where _header.Contains(r.Name)
             select $"<script src=\"{System.Net.WebUtility.HtmlEncode(r.Path)}\"></script>"));

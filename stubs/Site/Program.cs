@@ -1,5 +1,5 @@
 // Stand-in CMS site: binds the [Options] settings, sets ServiceLocator, calls the add-on's start, routes its controller
-// and serves a new block's edit form as the CMS edit UI would get it.
+// and serves a page with one ContentRecommendationsBlock and a new block's edit form, as the CMS would.
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
@@ -14,6 +14,7 @@ using EPiServer.Shell.Modules;
 using EPiServer.Shell.ObjectEditing;
 using EPiServer.Shell.ObjectEditing.EditorDescriptors;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -33,11 +34,10 @@ builder.Services.AddContentPersonalization();
 
 var app = builder.Build();
 ServiceLocator.Current = new ServiceLocator(app.Services);
-app.MapControllerRoute("default", "{controller}/{action}");
+app.MapControllerRoute("default", "{controller=Home}/{action=Index}");
 app.MapGet("/edit", () =>
 {
-    var block = new ContentRecommendationsBlock();
-    block.SetDefaultValues(new ContentType());
+    var block = HomeController.NewBlock();
     return block.GetType().GetProperties().Select(p =>
     {
         var metadata = new ExtendedMetadata();
@@ -52,3 +52,21 @@ app.MapGet("/edit", () =>
     }).ToList();
 });
 app.Run();
+
+public class HomeController : Controller
+{
+    public static ContentRecommendationsBlock NewBlock()
+    {
+        var block = new ContentRecommendationsBlock();
+        block.SetDefaultValues(new ContentType());
+        return block;
+    }
+
+    public IActionResult Index(string delivery, int? count)
+    {
+        var block = NewBlock();
+        block.DeliveryAPIKey = delivery;
+        block.NumberOfRecommendations = count ?? block.NumberOfRecommendations;
+        return View(block);
+    }
+}
