@@ -11,9 +11,9 @@ namespace EPiServer.Personalization.Content.UI.Configuration
     {
         internal const string EnvironmentKey = "episerver:ContentPersonalization:Environment";
         internal const string ClientIdKey = "episerver:ContentPersonalization:ClientId";
-        internal const string ClientName = "episerver:ContentPersonalization:ClientName";
+        internal const string ClientNameKey = "episerver:ContentPersonalization:ClientName";
         internal const string ApiTokenKey = "episerver:ContentPersonalization:ApiToken";
-        internal const string DisableDefaultTracking = "episerver:ContentPersonalization:DisableDefaultTracking";
+        internal const string DisableDefaultTrackingKey = "episerver:ContentPersonalization:DisableDefaultTracking";
         internal const string UIHint_Delivery = "Delivery";
     }
 
@@ -60,7 +60,7 @@ namespace EPiServer.Personalization.Content.UI.Configuration
                 // Throws rather than returning a result, so callers must be ready for startup or
                 // first use to fail when any required setting is missing.
                 throw new InvalidOperationException(
-                    $"Episerver Content Personalization requires the following properties to be set: {Constants.EnvironmentKey}, {Constants.ClientIdKey}, {Constants.ClientName} and {Constants.ApiTokenKey} are set in the appSettings section.");
+                    $"Episerver Content Personalization requires the following properties to be set: {Constants.EnvironmentKey}, {Constants.ClientIdKey}, {Constants.ClientNameKey} and {Constants.ApiTokenKey} are set in the appSettings section.");
             }
         }
     }
